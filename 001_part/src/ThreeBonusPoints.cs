@@ -1,0 +1,45 @@
+using UnityEngine;
+using System.Collections;
+
+public class ThreeBonusPoints : MonoBehaviour
+{
+  private float GetHitEffect;
+
+  private float targY = 1;
+  private Vector3 PointPosition;
+
+  public GUISkin PointSkin;
+  public GUISkin PointSkinShadow;
+
+  IEnumerator Start ()
+  {
+    PointPosition = transform.position;
+    yield return new WaitForSeconds (2);
+    Destroy (gameObject);
+  }
+
+
+  void OnGUI ()
+  {
+
+    Vector3 targpos1 = Camera.main.GetComponent<Camera>().WorldToScreenPoint (PointPosition);
+    Vector3 targpos2 = Camera.main.GetComponent<Camera>().WorldToScreenPoint (this.transform.position);
+
+    GetHitEffect += Time.deltaTime * 45;
+
+    // Alpha stays at or above 1 until GetHitEffect passes 50 (about 1.1 s) and reaches 0 at 60
+    // (about 1.33 s), before the 2 s destroy.
+    GUI.color = new Color (1, 0, 0, 1 - ((GetHitEffect - 50) / 10));
+    GUI.skin = PointSkin;
+    GUI.Label (new Rect (targpos1.x + 10, (Screen.height - targpos2.y) * targY, Screen.width / 6, Screen.height / 10), "+3 Bonus");
+  }
+
+
+
+  void Update () 
+  {
+
+    // Shrinking this factor moves the label toward the top of the screen.
+    targY -= Time.deltaTime * 0.5f;
+  }
+}
