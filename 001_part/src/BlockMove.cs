@@ -645,6 +645,7 @@ public class BlockMove : MonoBehaviour
             iceArray[7].GetComponent<Renderer>().enabled = true;
             stoneArray[7].GetComponent<Renderer>().enabled = false;
             switchNeutralEight = false;
+            CircleJump.hitEight = false;
         }
 
         blockArray[7].transform.localScale = new Vector3(blockSize, blockArray[7].transform.localScale.y, blockArray[7].transform.localScale.z);
