@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -39,6 +40,18 @@ static class Host
         }
     }
 
+    // Frames with time for the world board's query continuations to run on the thread pool, which
+    // the test runner's own threads must not starve.
+    public static void Wait(int count)
+    {
+        ThreadPool.SetMinThreads(16, 16);
+        for (; count > 0; count--)
+        {
+            Engine.Frame();
+            Thread.Sleep(1);
+        }
+    }
+
     public static Control Shown(string style, string text = null)
     {
         return Engine.Drawn.FirstOrDefault(c => c.style == style && (text == null || c.text == text));
@@ -46,7 +59,11 @@ static class Host
 
     public static void Click(string style, int cell = 0, int cells = 1)
     {
-        var control = Shown(style);
+        Click(Shown(style), cell, cells);
+    }
+
+    public static void Click(Control control, int cell = 0, int cells = 1)
+    {
         Assert.NotNull(control);
         Engine.Click(control.rect.x + control.rect.width * (cell + 0.5f) / cells, control.rect.y + control.rect.height / 2);
         Frames(1);

@@ -348,13 +348,13 @@ namespace UnityEngine
                 body.transform.position = p;
                 body.velocity = velocity;
                 var scripts = body.gameObject.components.OfType<MonoBehaviour>().ToList();
-                foreach (var other in touching)
-                {
-                    scripts.ForEach(s => Send(s, body.contacts.Contains(other) ? "OnCollisionStay2D" : "OnCollisionEnter2D", new Collision2D(other)));
-                }
                 foreach (var other in body.contacts.Where(c => !touching.Contains(c)).ToList())
                 {
                     scripts.ForEach(s => Send(s, "OnCollisionExit2D", new Collision2D(other)));
+                }
+                foreach (var other in touching)
+                {
+                    scripts.ForEach(s => Send(s, body.contacts.Contains(other) ? "OnCollisionStay2D" : "OnCollisionEnter2D", new Collision2D(other)));
                 }
                 body.contacts = touching;
             }

@@ -1,0 +1,214 @@
+// The menu (level 0): start-up, Play, settings, exit, the game-over panel, Facebook, the world board.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Host;
+
+public class MenuTests
+{
+    [Fact]
+    public void FirstLaunchOpensHelpButNotOnceTurnedOffOrAfterADeath()
+    {
+        Boot(0);
+        Assert.Equal(2, Engine.Level);
+        Menu();
+        Assert.Equal(0, Engine.Level);
+        Assert.All(new[] { "GameOver", "NoInternet", "MuteSound" }, key => Assert.True(PlayerPrefs.HasKey(key)));
+        Boot(0, ("Player Dead", 1));
+        Assert.Equal(0, Engine.Level);
+        Assert.False(PlayerPrefs.HasKey("Player Dead"));
+    }
+
+    [Fact]
+    public void PlayLoadsTheRunButIsGreyWhileConnecting()
+    {
+        Menu();
+        Click("Facebook");
+        Frames(1);
+        Click("PlayGrey");
+        Frames(1);
+        Assert.Equal(0, Engine.Level);
+        Frames(90);
+        Click("Play");
+        Assert.Equal(1, Engine.Level);
+    }
+
+    [Fact]
+    public void SettingsStoreJumpSensitivityAndSound()
+    {
+        Menu();
+        Click("Settings");
+        Assert.Equal("inactiveL|activeM|inactiveH", Shown("label").text);
+        Click("label", 0, 3);
+        Frames(1);
+        Assert.Equal(0, PlayerPrefs.GetInt("Jump Sens"));
+        Assert.Equal("activeL|inactiveM|inactiveH", Shown("label").text);
+        Click("label", 2, 3);
+        Assert.Equal(2, PlayerPrefs.GetInt("Jump Sens"));
+        Assert.Equal("activeSound|inactiveMute", Engine.Drawn.Last(c => c.kind == "Toolbar").text);
+        Click(Engine.Drawn.Last(c => c.kind == "Toolbar"), 1, 2);
+        Assert.Equal((1, 1), (PlayerPrefs.GetInt("Sound Level"), PlayerPrefs.GetInt("MuteSound")));
+        Assert.True(Find("Main Camera").GetComponent<AudioSource>().mute);
+        Click("Close");
+        Frames(1);
+        Assert.Null(Shown("settingsMenu"));
+    }
+
+    [Fact]
+    public void ExitButtonOrEscapeOpensTheDialogWhereNoClosesAndYesQuits()
+    {
+        Menu();
+        Click("Exit");
+        Assert.NotNull(Shown("exitMenu"));
+        Click("No");
+        Frames(1);
+        Assert.Null(Shown("exitMenu"));
+        Engine.Press(KeyCode.Escape);
+        Frames(1);
+        Click("Yes");
+        Assert.True(Engine.HasQuit);
+    }
+
+    [Fact]
+    public void GameOverPanelShowsBothScoresAndClosesOrLeadsToExit()
+    {
+        Menu(("GameOver", 1), ("Current Score", 3), ("High Score", 9));
+        Assert.NotNull(Shown("scoreFontGUI", "3"));
+        Assert.NotNull(Shown("scoreFontGUI", "9"));
+        Click("BragGrey");
+        Frames(90);
+        Assert.False(Said("feed:"));
+        Click("Close");
+        Frames(1);
+        Assert.Null(Shown("gameOverFacebookMenu"));
+        PlayerPrefs.SetInt("GameOver", 1);
+        Frames(1);
+        Click(Engine.Drawn.Last(c => c.style == "Exit"));
+        Frames(1);
+        Assert.NotNull(Shown("exitMenu"));
+    }
+
+    static void SignIn(int highScore)
+    {
+        Menu(("High Score", highScore), ("getScore", 1));
+        Click("Facebook");
+        Frames(90);
+    }
+
+    [Fact]
+    public void ConnectSignsInAndShowsTheFriendsBoardOrTellsOfNoConnection()
+    {
+        SignIn(12);
+        Assert.NotNull(Shown("Friends"));
+        Assert.NotNull(Shown("fbFontGUI", "1"));
+        Assert.NotNull(Shown("scoreFontGUI", "12"));
+        Assert.NotNull(Shown("textOnly", "Test\n"));
+        Assert.Contains(Engine.Drawn, c => c.kind == "Texture" && c.text.Contains("/1/picture"));
+
+        Menu();
+        Engine.Network = false;
+        Click("Facebook");
+        Frames(200);
+        Assert.NotNull(Shown("Facebook"));
+        Click("Close");
+        Assert.NotNull(Shown("noInternetMenu"));
+        Frames(1);
+        Assert.Null(Shown("noInternetMenu"));
+    }
+
+    [Fact]
+    public void BoardAndLocalHighScoresMergeHigherWins()
+    {
+        SignIn(12);
+        FB.API("/me/scores", Facebook.HttpMethod.POST, result => { }, new Dictionary<string, string> { ["score"] = "30" });
+        PlayerPrefs.SetInt("getScore", 0);
+        Engine.LoadLevel(0);
+        Frames(5);
+        Assert.Equal(30, PlayerPrefs.GetInt("High Score"));
+        PlayerPrefs.SetInt("High Score", 50);
+        Engine.LoadLevel(0);
+        Frames(10);
+        Assert.NotNull(Shown("scoreFontGUI", "50"));
+        Assert.Equal(50, PlayerPrefs.GetInt("High Score"));
+    }
+
+    [Fact]
+    public void BragPostsTheScoreAndFriendsSendsTheInvite()
+    {
+        SignIn(12);
+        PlayerPrefs.SetInt("GameOver", 1);
+        PlayerPrefs.SetInt("Current Score", 8);
+        Frames(1);
+        Click("Brag");
+        Frames(70);
+        Assert.True(Said("I just scored 8 point(s)"));
+        Click("Friends");
+        Frames(70);
+        Assert.True(Said("app request:"));
+    }
+
+    // Reloads the menu with this high score, opens the world tab, then refreshes it.
+    static void World(int highScore)
+    {
+        PlayerPrefs.SetInt("High Score", highScore);
+        Engine.LoadLevel(0);
+        Frames(2);
+        Click("button");
+        Wait(70);
+        Click("Refresh");
+        Wait(150);
+    }
+
+    [Fact]
+    public void WorldBoardKeepsThePlayersBestAndShowsTheRanks()
+    {
+        SignIn(12);
+        PlayerPrefs.SetInt("getScore", 0);
+        World(12);
+        Assert.NotNull(Shown("scoreFontGUI", "1/1"));
+        Assert.NotNull(Shown("scoreFontGUI", "12"));
+        Assert.NotNull(Shown("textOnly", "Test\n"));
+        World(20);
+        Assert.NotNull(Shown("scoreFontGUI", "20"));
+        World(5);
+        Assert.NotNull(Shown("scoreFontGUI", "20"));
+        Assert.NotNull(Shown("scoreFontGUI", "1/1"));
+
+        Engine.LoadLevel(0);
+        Frames(2);
+        Engine.Network = false;
+        Click("button");
+        Frames(2);
+        Assert.NotNull(Shown("SlowInternet"));
+        Click("Close");
+        Click("Close");
+        Frames(1);
+        Assert.NotNull(Shown("FacebookMenu"));
+    }
+
+    [Fact]
+    public void BoardScrollingStaysWithinItsLength()
+    {
+        SignIn(12);
+        var top = Shown("fbFontGUI", "1").rect.y;
+        Engine.Wheel(-1);
+        Frames(1);
+        Engine.Finger(TouchPhase.Began, 100, 300);
+        Frames(1);
+        Engine.Finger(TouchPhase.Moved, 100, 500);
+        Frames(1);
+        Assert.Equal(top, Shown("fbFontGUI", "1").rect.y);
+    }
+
+    [Fact]
+    public void ButtonsSoundUnlessMuted()
+    {
+        Menu();
+        Click("Settings");
+        Assert.True(Said("sound: buttonSound"));
+        Menu(("Sound Level", 1));
+        Click("Settings");
+        Assert.False(Said("sound: buttonSound"));
+    }
+}
