@@ -117,11 +117,17 @@ public class MenuTests
         Assert.Null(Shown("noInternetMenu"));
     }
 
+    // The friends' board's score, as another device of the player's would post it.
+    static void Board(int score)
+    {
+        FB.API("/me/scores", Facebook.HttpMethod.POST, result => { }, new Dictionary<string, string> { ["score"] = score.ToString() });
+    }
+
     [Fact]
     public void BoardAndLocalHighScoresMergeHigherWins()
     {
         SignIn(12);
-        FB.API("/me/scores", Facebook.HttpMethod.POST, result => { }, new Dictionary<string, string> { ["score"] = "30" });
+        Board(30);
         PlayerPrefs.SetInt("getScore", 0);
         Engine.LoadLevel(0);
         Frames(5);
@@ -148,10 +154,13 @@ public class MenuTests
         Assert.True(Said("app request:"));
     }
 
-    // Reloads the menu with this high score, opens the world tab, then refreshes it.
+    // Reloads the menu with this high score, on the friends' board too, opens the world tab, then
+    // refreshes it.
     static void World(int highScore)
     {
         PlayerPrefs.SetInt("High Score", highScore);
+        PlayerPrefs.SetInt("getScore", 0);
+        Board(highScore);
         Engine.LoadLevel(0);
         Frames(2);
         Click("button");
@@ -164,7 +173,6 @@ public class MenuTests
     public void WorldBoardKeepsThePlayersBestAndShowsTheRanks()
     {
         SignIn(12);
-        PlayerPrefs.SetInt("getScore", 0);
         World(12);
         Assert.NotNull(Shown("scoreFontGUI", "1/1"));
         Assert.NotNull(Shown("scoreFontGUI", "12"));

@@ -66,13 +66,13 @@ public class RunTests
             Assert.False(CircleJump.airBourne, tag);
         }
         Land("Ice", true);
-        Assert.True(Find("FireMan").GetComponent<Animator>().GetBool("FireDeath"));
+        Assert.Contains("FireDeath", Engine.Describe(Find("FireMan")));
         Assert.True(Said("sound: fireDeathSound"));
         var x = Find("BlockOne").transform.position.x;
         Frames(10);
         Assert.Equal(x, Find("BlockOne").transform.position.x);
         Land("Fire", false);
-        Assert.True(Find("IceMan").GetComponent<Animator>().GetBool("IceDeath"));
+        Assert.Contains("IceDeath", Engine.Describe(Find("IceMan")));
         Assert.True(Said("sound: iceDeathSound"));
 
         Boot(1);

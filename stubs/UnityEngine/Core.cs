@@ -158,7 +158,7 @@ namespace UnityEngine
             this.height = height;
         }
 
-        public bool Contains(Vector2 point)
+        internal bool Contains(Vector2 point)
         {
             return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
         }
