@@ -3,6 +3,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 
 Engine.BuildLevel = Scenes.Build;
@@ -21,6 +22,9 @@ while (!Engine.HasQuit && (line = Console.ReadLine()) != null)
                 for (int n = int.Parse(words[1]); n > 0 && !Engine.HasQuit; n--)
                 {
                     Engine.Frame();
+                    // A moment for the game's work on the thread pool (the world board's queries),
+                    // which a phone's frame would give it.
+                    Thread.Sleep(1);
                 }
                 break;
             case "touch":
