@@ -423,7 +423,7 @@ public class FBscript : MonoBehaviour {
     {
       GUI.BeginGroup(new Rect(Screen.width/3, 4*Screen.height/13, Screen.width/3, 5714*Screen.height/10000));
       GUI.Box(new Rect(0,0,Screen.width/3, 5714*Screen.height/10000), "", frameGUI.GetStyle ("connectingMenu"));
-      PlayerPrefs.SetInt("settingsMenu", 0);
+      PlayerPrefs.SetInt("settingsmenu", 0);
       PlayerPrefs.SetInt("instructionmenu", 0);
       PlayerPrefs.SetInt("exitMenu", 0);
       PlayerPrefs.SetInt("NoInternet", 0);
@@ -446,7 +446,7 @@ public class FBscript : MonoBehaviour {
     }
     if(PlayerPrefs.GetInt("NoInternet") == 1)
     {
-      PlayerPrefs.SetInt("settingsMenu", 0);
+      PlayerPrefs.SetInt("settingsmenu", 0);
       PlayerPrefs.SetInt("instructionmenu", 0);
       PlayerPrefs.SetInt("exitMenu", 0);
       GUI.BeginGroup(new Rect(Screen.width/3, 4*Screen.height/13, Screen.width/3, 5714*Screen.height/10000));
