@@ -1,5 +1,6 @@
 // The start: plays the host for the game's scripts. It builds level 0, runs frames, builds each
-// level the game loads, and reads typed commands from standard input, one a line.
+// level the game loads, keeps the preferences in playerprefs.txt in the folder it starts from, and
+// reads typed commands from standard input, one a line.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -7,6 +8,7 @@ using System.Threading;
 using UnityEngine;
 
 Engine.BuildLevel = Scenes.Build;
+Engine.PrefsFile = "playerprefs.txt";
 Engine.LoadLevel(0);
 string line;
 while (!Engine.HasQuit && (line = Console.ReadLine()) != null)
@@ -40,7 +42,7 @@ while (!Engine.HasQuit && (line = Console.ReadLine()) != null)
                 Engine.Wheel(Number(words[1]));
                 break;
             case "network":
-                Engine.Network = words[1] == "on";
+                Engine.Network = Enum.Parse<Connection>(words[1], true);
                 break;
             case "show":
                 Console.WriteLine("level " + Engine.Level + ", screen:");
@@ -54,7 +56,7 @@ while (!Engine.HasQuit && (line = Console.ReadLine()) != null)
     }
     catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
     {
-        Console.WriteLine("commands: frames N | touch began|moved|stationary|ended X Y | click X Y | key escape | wheel D | network on|off | show");
+        Console.WriteLine("commands: frames N | touch began|moved|stationary|ended X Y | click X Y | key escape | wheel D | network on|off|slow | show");
     }
 }
 

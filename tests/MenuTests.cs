@@ -1,6 +1,7 @@
 // The menu (level 0): start-up, Play, settings, exit, the game-over panel, Facebook, the world board.
 using System.Collections.Generic;
 using System.Linq;
+using Parse;
 using UnityEngine;
 using Xunit;
 using static Host;
@@ -107,7 +108,7 @@ public class MenuTests
         Assert.Contains(Engine.Drawn, c => c.kind == "Texture" && c.text.Contains("/1/picture"));
 
         Menu();
-        Engine.Network = false;
+        Engine.Network = Connection.Off;
         Click("Facebook");
         Frames(200);
         Assert.NotNull(Shown("Facebook"));
@@ -115,6 +116,17 @@ public class MenuTests
         Assert.NotNull(Shown("noInternetMenu"));
         Frames(1);
         Assert.Null(Shown("noInternetMenu"));
+
+        Menu();
+        Engine.Network = Connection.Slow;
+        Click("Facebook");
+        Frames(299);
+        Assert.Null(Shown("SlowInternet"));
+        Frames(1);
+        Assert.NotNull(Shown("SlowInternet"));
+        Printed.GetStringBuilder().Clear();
+        Click("Close");
+        Assert.True(Said("level: 0"));
     }
 
     // The friends' board's score, as another device of the player's would post it.
@@ -173,19 +185,26 @@ public class MenuTests
     public void WorldBoardKeepsThePlayersBestAndShowsTheRanks()
     {
         SignIn(12);
+        foreach (var (id, name, score) in new[] { ("2", "Ann Lee", 40), ("3", "Bob Stone", 7) })
+        {
+            var row = new ParseObject("GameScore");
+            row["userId"] = id;
+            row["fbName"] = name;
+            row["score"] = score;
+            row.SaveAsync();
+        }
         World(12);
-        Assert.NotNull(Shown("scoreFontGUI", "1/1"));
-        Assert.NotNull(Shown("scoreFontGUI", "12"));
-        Assert.NotNull(Shown("textOnly", "Test\n"));
+        var board = Engine.Drawn.Where(c => c.style == "scoreFontGUI" || c.style == "textOnly").Select(c => c.text);
+        Assert.Equal(new[] { "2/3", "40", "Ann\n", "12", "Test\n", "7", "Bob\n" }, board);
         World(20);
         Assert.NotNull(Shown("scoreFontGUI", "20"));
         World(5);
         Assert.NotNull(Shown("scoreFontGUI", "20"));
-        Assert.NotNull(Shown("scoreFontGUI", "1/1"));
+        Assert.NotNull(Shown("scoreFontGUI", "2/3"));
 
         Engine.LoadLevel(0);
         Frames(2);
-        Engine.Network = false;
+        Engine.Network = Connection.Off;
         Click("button");
         Frames(2);
         Assert.NotNull(Shown("SlowInternet"));

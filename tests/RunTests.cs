@@ -183,7 +183,7 @@ public class RunTests
     }
 
     // From the menu, as the game sets up the ads there, into a run that ends by falling.
-    static void DieAfterMenu(int fullAd, bool network)
+    static void DieAfterMenu(int fullAd, Connection network)
     {
         Menu(("Full Ad", fullAd));
         Engine.Network = network;
@@ -197,7 +197,7 @@ public class RunTests
     [Fact]
     public void EverySixthDeathPlaysAnAdWhenConnected()
     {
-        DieAfterMenu(4, true);
+        DieAfterMenu(4, Connection.On);
         Assert.Equal(5, PlayerPrefs.GetInt("Full Ad"));
         Assert.Equal(1, Engine.Level);
         Assert.NotNull(Find("adColonyVidPrefab(Clone)"));
@@ -211,9 +211,16 @@ public class RunTests
         Assert.Equal(0, PlayerPrefs.GetInt("Full Ad"));
         Assert.Equal(0, Engine.Level);
 
-        DieAfterMenu(4, false);
+        DieAfterMenu(4, Connection.Off);
         Assert.NotNull(Find("adColonyVidPrefab(Clone)"));
         Frames(5);
+        Assert.Equal(0, Engine.Level);
+        Assert.False(Said("ad: played"));
+
+        DieAfterMenu(4, Connection.Slow);
+        Frames(160);
+        Assert.Equal(1, Engine.Level);
+        Frames(1);
         Assert.Equal(0, Engine.Level);
         Assert.False(Said("ad: played"));
     }

@@ -2,6 +2,9 @@
 // input and the phone's connection, as far as the scripts use them.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -35,41 +38,81 @@ namespace UnityEngine
         }
     }
 
-    // In memory for the run. Locked, since the Parse continuations call it from the thread pool.
+    // In memory, and in the file that the host names (Engine.PrefsFile) if it names one: read from it
+    // before the first use and written back at each change, a line a key ("key<tab>int|float<tab>value").
+    // Locked, since the Parse continuations call it from the thread pool.
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        static bool read;
+
+        static Dictionary<string, object> Values
+        {
+            get
+            {
+                if (!read && File.Exists(Engine.PrefsFile ?? ""))
+                {
+                    foreach (var fields in File.ReadAllLines(Engine.PrefsFile).Select(line => line.Split('\t')))
+                    {
+                        values[fields[0]] = fields[1] == "int" ? int.Parse(fields[2], CultureInfo.InvariantCulture) : (object)float.Parse(fields[2], CultureInfo.InvariantCulture);
+                    }
+                }
+                read = true;
+                return values;
+            }
+        }
+
+        static void Write()
+        {
+            if (Engine.PrefsFile != null)
+            {
+                File.WriteAllLines(Engine.PrefsFile, values.Select(v => v.Key + "\t" + (v.Value is int ? "int" : "float") + "\t" + ((IFormattable)v.Value).ToString(null, CultureInfo.InvariantCulture)));
+            }
+        }
 
         public static bool HasKey(string key)
         {
-            lock (values) return values.ContainsKey(key);
+            lock (values) return Values.ContainsKey(key);
         }
 
         public static int GetInt(string key)
         {
-            lock (values) return values.TryGetValue(key, out var value) && value is int number ? number : 0;
+            lock (values) return Values.TryGetValue(key, out var value) && value is int number ? number : 0;
         }
 
         public static void SetInt(string key, int value)
         {
-            lock (values) values[key] = value;
+            lock (values)
+            {
+                Values[key] = value;
+                Write();
+            }
         }
 
         public static float GetFloat(string key)
         {
-            lock (values) return values.TryGetValue(key, out var value) && value is float number ? number : 0;
+            lock (values) return Values.TryGetValue(key, out var value) && value is float number ? number : 0;
         }
 
         public static void SetFloat(string key, float value)
         {
-            lock (values) values[key] = value;
+            lock (values)
+            {
+                Values[key] = value;
+                Write();
+            }
         }
 
         public static void DeleteKey(string key)
         {
-            lock (values) values.Remove(key);
+            lock (values)
+            {
+                Values.Remove(key);
+                Write();
+            }
         }
 
+        // Memory only: a named file keeps what it holds.
         internal static void Clear()
         {
             lock (values) values.Clear();
@@ -232,12 +275,15 @@ namespace UnityEngine
     }
 
     // Stands in for the phone's connection, not a web client: nothing is fetched. It is done on the
-    // next frame, with an error while the host's network switch is off.
+    // next frame, with an error while the host's connection is off, or ten seconds later while it is slow.
     public class WWW
     {
+        internal readonly double done;
+
         public WWW(string url)
         {
-            error = Engine.Network ? null : "no connection";
+            error = Engine.Network == Connection.Off ? "no connection" : null;
+            done = Engine.time + (Engine.Network == Connection.Slow ? 10 : 0);
             texture = new Texture { name = url };
         }
 

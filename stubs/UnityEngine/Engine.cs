@@ -9,6 +9,14 @@ using System.Reflection;
 
 namespace UnityEngine
 {
+    // The phone's connection, as the host sets it.
+    public enum Connection
+    {
+        On,
+        Off,
+        Slow
+    }
+
     public static class Engine
     {
         const float Gravity = 9.81f;
@@ -36,7 +44,9 @@ namespace UnityEngine
 
         // The host builds level n: its objects, components and public fields.
         public static Action<int> BuildLevel;
-        public static bool Network = true;
+        public static Connection Network = Connection.On;
+        // Where PlayerPrefs last between starts; with none, they are in memory.
+        public static string PrefsFile;
         public static int Level { get; private set; }
         public static bool HasQuit { get; private set; }
         // The controls drawn in the last frame: the screen.
@@ -92,7 +102,7 @@ namespace UnityEngine
             Time.timeScale = 1;
             pendingLevel = -1;
             quitting = HasQuit = false;
-            Network = true;
+            Network = Connection.On;
             Drawn.Clear();
             ClearInput();
             lastTouch = null;
@@ -256,6 +266,10 @@ namespace UnityEngine
             if (routine.wait is WaitForSeconds)
             {
                 return time >= routine.until - 1e-6;
+            }
+            if (routine.wait is WWW www)
+            {
+                return time >= www.done - 1e-6;
             }
             return !(routine.wait is Coroutine other) || other.done;
         }
