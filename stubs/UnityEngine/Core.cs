@@ -82,11 +82,7 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value)
         {
-            lock (values)
-            {
-                Values[key] = value;
-                Write();
-            }
+            Set(key, value);
         }
 
         public static float GetFloat(string key)
@@ -95,6 +91,11 @@ namespace UnityEngine
         }
 
         public static void SetFloat(string key, float value)
+        {
+            Set(key, value);
+        }
+
+        static void Set(string key, object value)
         {
             lock (values)
             {
