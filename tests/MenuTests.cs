@@ -138,6 +138,13 @@ public class MenuTests
     [Fact]
     public void BoardAndLocalHighScoresMergeHigherWins()
     {
+        Menu(("High Score", 9), ("getScore", 0));
+        Click("Facebook");
+        Frames(90);
+        Assert.True(Said("Score Posted"));
+        Assert.NotNull(Shown("scoreFontGUI", "9"));
+        Assert.NotNull(Shown("textOnly", "Test\n"));
+
         SignIn(12);
         Board(30);
         PlayerPrefs.SetInt("getScore", 0);
@@ -226,6 +233,30 @@ public class MenuTests
         Engine.Finger(TouchPhase.Moved, 100, 500);
         Frames(1);
         Assert.Equal(top, Shown("fbFontGUI", "1").rect.y);
+
+        foreach (var id in Enumerable.Range(2, 9))
+        {
+            var row = new ParseObject("GameScore");
+            row["userId"] = id.ToString();
+            row["fbName"] = "Player " + id;
+            row["score"] = id;
+            row.SaveAsync();
+        }
+        World(12);
+        top = Shown("fbFontGUI", "1").rect.y;
+        Engine.Wheel(-1);
+        Frames(1);
+        Assert.Equal(top - 40, Shown("fbFontGUI", "1").rect.y);
+        for (int turn = 0; turn < 30; turn++)
+        {
+            Engine.Wheel(-1);
+            Frames(1);
+        }
+        var tenth = Shown("fbFontGUI", "10").rect;
+        Assert.InRange(tenth.y, Screen.height * 2 / 9, 2 * Screen.height / 9 + 72 * Screen.height / 101 - tenth.height);
+        Engine.Wheel(-1);
+        Frames(1);
+        Assert.Equal(tenth.y, Shown("fbFontGUI", "10").rect.y);
     }
 
     [Fact]

@@ -767,6 +767,7 @@ public class FBscript : MonoBehaviour {
           GUI.EndGroup ();
           GUI.EndGroup ();
         }
+        scoresLength = scrollingFrame.y + 3 * scrollingFrame.height + scrollPosition.y;
       }
       GUILayout.EndArea (); 
     }

@@ -39,7 +39,7 @@ public static class FB
     class Session : MonoBehaviour
     {
         public string userId;
-        public int? score;
+        public int score;
         public List<Action> due = new List<Action>();
 
         void Update()
@@ -126,8 +126,7 @@ public static class FB
         }
         if (method == Facebook.HttpMethod.GET && query.StartsWith("/app/scores"))
         {
-            var row = Current.score.HasValue ? "{\"score\":" + Current.score + ",\"user\":" + TestUser + "}" : "";
-            return new FBResult("{\"data\":[" + row + "]}", null);
+            return new FBResult("{\"data\":[{\"score\":" + Current.score + ",\"user\":" + TestUser + "}]}", null);
         }
         if (method == Facebook.HttpMethod.GET && query.StartsWith("/me?"))
         {
