@@ -1,6 +1,8 @@
 // The menu (level 0): start-up, Play, settings, exit, the game-over panel, Facebook, the world board.
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Parse;
 using UnityEngine;
 using Xunit;
@@ -106,6 +108,9 @@ public class MenuTests
         Assert.NotNull(Shown("scoreFontGUI", "12"));
         Assert.NotNull(Shown("textOnly", "Test\n"));
         Assert.Contains(Engine.Drawn, c => c.kind == "Texture" && c.text.Contains("/1/picture"));
+        // Every Graph request of the sign-in is answered and none is asked again.
+        var session = typeof(FB).GetField("session", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        Assert.Empty((IList)session.GetType().GetField("due").GetValue(session));
 
         Menu();
         Engine.Network = Connection.Off;
@@ -188,6 +193,19 @@ public class MenuTests
         Wait(150);
     }
 
+    // Other players' rows on the world board: "Player N" with N points.
+    static void Others(int first, int count)
+    {
+        foreach (var id in Enumerable.Range(first, count))
+        {
+            var row = new ParseObject("GameScore");
+            row["userId"] = id.ToString();
+            row["fbName"] = "Player " + id;
+            row["score"] = id;
+            row.SaveAsync();
+        }
+    }
+
     [Fact]
     public void WorldBoardKeepsThePlayersBestAndShowsTheRanks()
     {
@@ -213,12 +231,19 @@ public class MenuTests
         Frames(2);
         Engine.Network = Connection.Off;
         Click("button");
-        Frames(2);
+        Frames(4);
         Assert.NotNull(Shown("SlowInternet"));
         Click("Close");
         Click("Close");
         Frames(1);
         Assert.NotNull(Shown("FacebookMenu"));
+
+        // Ten other rows whose ids sort above the player's put the player's row past the first ten
+        // by id: it is still found, and not made again.
+        Others(4, 8);
+        Engine.Network = Connection.On;
+        World(5);
+        Assert.NotNull(Shown("scoreFontGUI", "2/11"));
     }
 
     [Fact]
@@ -234,14 +259,7 @@ public class MenuTests
         Frames(1);
         Assert.Equal(top, Shown("fbFontGUI", "1").rect.y);
 
-        foreach (var id in Enumerable.Range(2, 9))
-        {
-            var row = new ParseObject("GameScore");
-            row["userId"] = id.ToString();
-            row["fbName"] = "Player " + id;
-            row["score"] = id;
-            row.SaveAsync();
-        }
+        Others(2, 9);
         World(12);
         top = Shown("fbFontGUI", "1").rect.y;
         Engine.Wheel(-1);

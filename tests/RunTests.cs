@@ -82,6 +82,13 @@ public class RunTests
         Frames(5);
         Assert.Equal(0, Engine.Level);
 
+        // A block struck from below while still rising kills.
+        Boot(1);
+        Find("BlockTwo").transform.position = new Vector3(-15, -12, 0);
+        Swipe(100, 100, 200);
+        Frames(20);
+        Assert.Equal(0, Engine.Level);
+
         Boot(1);
         Frames(30);
         Assert.Equal(1, Engine.Level);

@@ -124,7 +124,7 @@ public class CircleJump : MonoBehaviour
     }
     // fallDown is false only during the rising part of a jump, so this contact handles hitting a
     // block while still going up.
-    if (fallDown == false && !(jumpingTime <= (Time.time + .1f)))
+    if (fallDown == false && !(Time.time <= (jumpingTime + .1f)))
     {
       StartCoroutine(this.gameOverMenu());
     }

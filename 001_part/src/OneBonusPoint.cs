@@ -26,7 +26,8 @@ public class OneBonusPoint : MonoBehaviour
     Vector3 targpos1 = Camera.main.GetComponent<Camera>().WorldToScreenPoint (PointPosition);
     Vector3 targpos2 = Camera.main.GetComponent<Camera>().WorldToScreenPoint (this.transform.position);
 
-    GetHitEffect += Time.deltaTime * 45;
+    if (Event.current.type == EventType.Repaint)
+      GetHitEffect += Time.deltaTime * 45;
 
     // Alpha stays at or above 1 until GetHitEffect passes 50 (about 1.1 s) and reaches 0 at 60
     // (about 1.33 s), before the 2 s destroy.

@@ -235,7 +235,7 @@ public class FBscript : MonoBehaviour {
   private IEnumerator checkUserId () {
     //Query High Scores
     var queryID = ParseObject.GetQuery ("GameScore")
-      .OrderByDescending ("userId").Limit (10);
+      .WhereEqualTo ("userId", FB.UserId).OrderByDescending ("userId").Limit (10);
     queryID.FindAsync ().ContinueWith (t => {
       IEnumerable<ParseObject> id = t.Result;
       foreach (ParseObject key in id) {
@@ -262,7 +262,7 @@ public class FBscript : MonoBehaviour {
       string ids = FB.UserId; 
       gameScore ["userId"] = ids; 
       gameScore ["fbName"] = fbName; 
-      gameScore ["score"] = PlayerPrefs.GetInt ("High Score");             
+      gameScore ["score"] = hScore;             
       gameScore.SaveAsync (); 
     }
   }
@@ -281,7 +281,7 @@ public class FBscript : MonoBehaviour {
         List<string> currentEntry = new List<string> ();
         currentEntry.Add (parseScore.ToString());
         currentEntry.Add (parseName);
-        parseList.Add (currentEntry);
+        lock (parseList) parseList.Add (currentEntry);
       }
       return;
     });
@@ -412,7 +412,8 @@ public class FBscript : MonoBehaviour {
   }
   
   void APICallback(FBResult result) {
-    FB.API("/me?fields=id, first_name,friends.limit(100).friends(first_name,id)", Facebook.HttpMethod.GET, APICallback);
+    if (result.Error != null)
+      FB.API("/me?fields=id, first_name, friends.limit(100).fields(first_name,id)", Facebook.HttpMethod.GET, APICallback);
   }
   
   void OnGUI () {
@@ -752,6 +753,7 @@ public class FBscript : MonoBehaviour {
       if(showWorldData){
         Rect scrollingFrame = new Rect ();
         int j = 0;
+        lock (parseList)
         foreach (List<string> currentEntry in parseList) {
           string currentScore = currentEntry [0];
           string currentName = currentEntry [1];
@@ -880,6 +882,11 @@ public class FBscript : MonoBehaviour {
           PlayerPrefs.SetInt("instructionMenu", 0);
           PlayerPrefs.SetInt("exitMenu", 0);
           PlayerPrefs.SetInt("NoInternet", 1);
+        }
+        else
+        {
+          www = new WWW("https://www.google.com");
+          yield return www;
         }
       }
       else

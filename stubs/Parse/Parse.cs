@@ -45,7 +45,7 @@ namespace Parse
 
         public static ParseQuery<ParseObject> GetQuery(string className)
         {
-            return new ParseQuery<ParseObject>(className, null, int.MaxValue);
+            return new ParseQuery<ParseObject>(className, r => true, null, int.MaxValue);
         }
 
         internal static List<ParseObject> Rows(string className)
@@ -57,28 +57,35 @@ namespace Parse
     public class ParseQuery<T> where T : ParseObject
     {
         readonly string className, orderKey;
+        readonly Func<ParseObject, bool> filter;
         readonly int limit;
 
-        internal ParseQuery(string className, string orderKey, int limit)
+        internal ParseQuery(string className, Func<ParseObject, bool> filter, string orderKey, int limit)
         {
             this.className = className;
+            this.filter = filter;
             this.orderKey = orderKey;
             this.limit = limit;
         }
 
+        public ParseQuery<T> WhereEqualTo(string key, object value)
+        {
+            return new ParseQuery<T>(className, r => filter(r) && Equals(r[key], value), orderKey, limit);
+        }
+
         public ParseQuery<T> OrderByDescending(string key)
         {
-            return new ParseQuery<T>(className, key, limit);
+            return new ParseQuery<T>(className, filter, key, limit);
         }
 
         public ParseQuery<T> Limit(int count)
         {
-            return new ParseQuery<T>(className, orderKey, count);
+            return new ParseQuery<T>(className, filter, orderKey, count);
         }
 
         public Task<IEnumerable<T>> FindAsync()
         {
-            IEnumerable<ParseObject> found = ParseObject.Rows(className);
+            IEnumerable<ParseObject> found = ParseObject.Rows(className).Where(filter);
             if (orderKey != null)
             {
                 found = found.OrderByDescending(r => r[orderKey], Comparer<object>.Default);

@@ -47,6 +47,19 @@ namespace UnityEngine
         }
     }
 
+    // What OnGUI is called for. The stand-in calls it once a frame, to draw and to take the click, so
+    // each call is that frame's repaint.
+    public enum EventType
+    {
+        Repaint
+    }
+
+    public class Event
+    {
+        public static Event current { get; } = new Event();
+        public EventType type => EventType.Repaint;
+    }
+
     public static class GUI
     {
         static readonly Stack<Vector2> origins = new Stack<Vector2>();
