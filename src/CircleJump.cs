@@ -110,7 +110,6 @@ public class CircleJump : MonoBehaviour
 
   void OnCollisionEnter2D(Collision2D theCollision)
   {
-    bool check = true;
     // Every contact re-arms one element swap; ColorSwap clears it after each swap, so only one
     // swap is allowed per airborne stretch.
     ColorSwap.canColorSwap = true;
@@ -118,7 +117,7 @@ public class CircleJump : MonoBehaviour
     animIce.SetBool("IceJump", false);
     animFire.SetBool("FireWalk", true);
     animFire.SetBool("FireJump", false);
-    if (fallDown == check)
+    if (fallDown == true)
     {
       collideFunction(theCollision.transform.position.y, theCollision.gameObject);
     }
@@ -193,7 +192,6 @@ public class CircleJump : MonoBehaviour
 
   void Update()
   {
-    bool check = true;
     // Higher dampJump gives a weaker jump for the same swipe. For example, a 250 px swipe gives
     // 250/3.5 ≈ 71 at setting 0, 100 at 1, and 100 (clamped from 167) at 2.
     if (jumpSens == 0)
@@ -254,7 +252,7 @@ public class CircleJump : MonoBehaviour
     {
       if (!(Input.GetTouch (0).position.x >= Screen.width / 2))
       {
-        if (onPlatform == check || !(timePlatformExit + jumpDelay <= Time.time))
+        if (onPlatform == true || !(timePlatformExit + jumpDelay <= Time.time))
         {
           if (SW == true)
           {
@@ -269,7 +267,7 @@ public class CircleJump : MonoBehaviour
         }
       }
     }
-    if (isJumping == check)
+    if (isJumping == true)
     {
       startJump ();
     }
@@ -298,10 +296,9 @@ public class CircleJump : MonoBehaviour
 
   public void startJump()
   {
-    bool check = true;
     {
       // Sets the upward velocity once per jump; airBourne blocks it from being applied again.
-      if (isJumping == check && !airBourne)
+      if (isJumping == true && !airBourne)
       {
         animIce.SetBool ("IceWalk", false);
         animIce.SetBool ("IceJump", true);
@@ -312,7 +309,7 @@ public class CircleJump : MonoBehaviour
       }
       // Gravity is held off for the first jumpTime (0.125 s) so the full launch velocity takes
       // effect before falling starts.
-      if (airBourne == check && !(Time.time - jumpingTime <= jumpTime))
+      if (airBourne == true && !(Time.time - jumpingTime <= jumpTime))
       {
         GetComponent<Rigidbody2D> ().velocity = new Vector2 (GetComponent<Rigidbody2D> ().velocity.x, GetComponent<Rigidbody2D> ().velocity.y - gravity * gravityBoost * Time.deltaTime);
         // fallDown turns true once the vertical velocity goes negative, which lets the next
@@ -334,7 +331,6 @@ public class CircleJump : MonoBehaviour
 
   public IEnumerator gameOverMenu()
   {
-    bool check = true;
     BlockMove.noBlockSpeed = true;
     PlayerPrefs.SetInt("Player Dead", 1);
     // Several death paths can start this coroutine in the same run; gameOverOnce makes only the
@@ -344,7 +340,7 @@ public class CircleJump : MonoBehaviour
       gameOverOnce = true;
       float fireDeathTime;
       float iceDeathTime;
-      if (fireOnIceDeath == check)
+      if (fireOnIceDeath == true)
       {
         animFire.SetBool("FireWalk", false);
         animFire.SetBool("FireJump", false);
@@ -362,7 +358,7 @@ public class CircleJump : MonoBehaviour
         animFire.SetBool("WalkDeath", false);
         animFire.SetBool("FireFreeze", true);
         yield return new WaitForSeconds(.75f);
-      } else if (iceOnFireDeath == check)
+      } else if (iceOnFireDeath == true)
       {
         animIce.SetBool("IceWalk", false);
         animIce.SetBool("IceJump", false);
@@ -385,7 +381,7 @@ public class CircleJump : MonoBehaviour
       }
       // canLoadMenu is false when fullAdFunction spawned the ad, so the menu is not loaded here in
       // that case.
-      if (canLoadMenu == check)
+      if (canLoadMenu == true)
       {
         PlayerPrefs.SetInt("GameOver", 1);
         Application.LoadLevel(0);
@@ -532,7 +528,6 @@ public class CircleJump : MonoBehaviour
   {
     // The counter cycles 0→1→…→5→0. The ad plays on the call where it reaches 5, so once every six
     // deaths.
-    int check = 5;
     if (PlayerPrefs.HasKey("Full Ad"))
     {
       if (PlayerPrefs.GetInt("Full Ad") == 5)
@@ -540,13 +535,10 @@ public class CircleJump : MonoBehaviour
         PlayerPrefs.SetInt ("Full Ad", 0);
       } else
       {
-        int tempFullAdInt;
-        tempFullAdInt = PlayerPrefs.GetInt("Full Ad");
-        tempFullAdInt++;
-        PlayerPrefs.SetInt("Full Ad", tempFullAdInt);
+        PlayerPrefs.SetInt("Full Ad", PlayerPrefs.GetInt("Full Ad") + 1);
       }
     }
-    if (PlayerPrefs.GetInt("Full Ad") == check)
+    if (PlayerPrefs.GetInt("Full Ad") == 5)
     {
       canLoadMenu = false;
       // The ad object is created here, and this branch leaves canLoadMenu false so gameOverMenu

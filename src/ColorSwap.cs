@@ -23,16 +23,15 @@ public class ColorSwap : MonoBehaviour
 
   void Update()
   {
-    bool check = true;
     if (Input.touchCount > 0)
     {
       if (Input.GetTouch (0).phase == TouchPhase.Began)
       {
         // A swap is allowed only while airborne or off a platform, and only once until the next
         // collision re-arms canColorSwap.
-        if (CircleJump.airBourne == check || !CircleJump.onPlatform)
+        if (CircleJump.airBourne == true || !CircleJump.onPlatform)
         {
-          if (canColorSwap == check)
+          if (canColorSwap == true)
           {
             if (!(Input.GetTouch(0).position.x <= Screen.width / 2))
             {

@@ -216,13 +216,10 @@ public class FBscript : MonoBehaviour {
   void saveLoadScores(){   
     if (FB.IsLoggedIn && PlayerPrefs.GetInt("getScore") == 1) {
       int saveScore = PlayerPrefs.GetInt ("High Score"); 
-      int score = saveScore; 
       hScore = saveScore;
-      Dictionary<string,string> scoreQuery;
       Dictionary<string,string> scoreData = new Dictionary<string, string>();
-      scoreData.Add ("score",score.ToString());
-      scoreQuery = scoreData;
-      FB.API ("/me/scores", Facebook.HttpMethod.POST, scoreCallback, scoreQuery);
+      scoreData.Add ("score",saveScore.ToString());
+      FB.API ("/me/scores", Facebook.HttpMethod.POST, scoreCallback, scoreData);
       getScores ();
     }
   }
@@ -259,8 +256,7 @@ public class FBscript : MonoBehaviour {
     //if its okay, create a new account on parse with the high score under the specific userId
     if(!parseDupe){
       ParseObject gameScore = new ParseObject ("GameScore");
-      string ids = FB.UserId; 
-      gameScore ["userId"] = ids; 
+      gameScore ["userId"] = FB.UserId; 
       gameScore ["fbName"] = fbName; 
       gameScore ["score"] = hScore;             
       gameScore.SaveAsync (); 

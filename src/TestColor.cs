@@ -31,7 +31,6 @@ public class TestColor : MonoBehaviour
 
   void Update()
   {
-    bool check = true;
     // Swapping responds only when the Practice preference is 1.
     if (PlayerPrefs.GetInt ("Practice") == 1)
     {
@@ -39,9 +38,9 @@ public class TestColor : MonoBehaviour
       {
         if (Input.GetTouch (0).phase == TouchPhase.Began)
         {
-          if (TestJump.airBourne == check || !TestJump.onPlatform)
+          if (TestJump.airBourne == true || !TestJump.onPlatform)
           {
-            if (canColorSwap == check)
+            if (canColorSwap == true)
             {
               if (!(Input.GetTouch(0).position.x <= Screen.width / 2))
               {
