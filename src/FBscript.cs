@@ -368,7 +368,7 @@ public class FBscript : MonoBehaviour {
       var user = (Dictionary<string,object>) entry["user"];
       var userId = (string)user["id"];
 
-      if (FB.UserId == (string)user["id"]){
+      if (FB.UserId == userId){
         fbName = (string)user["name"];
       }
 

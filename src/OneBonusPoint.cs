@@ -23,8 +23,8 @@ public class OneBonusPoint : MonoBehaviour
   void OnGUI ()
   {
 
-    Vector3 targpos1 = Camera.main.GetComponent<Camera>().WorldToScreenPoint (PointPosition);
-    Vector3 targpos2 = Camera.main.GetComponent<Camera>().WorldToScreenPoint (this.transform.position);
+    Vector3 targpos1 = Camera.main.WorldToScreenPoint (PointPosition);
+    Vector3 targpos2 = Camera.main.WorldToScreenPoint (this.transform.position);
 
     if (Event.current.type == EventType.Repaint)
       GetHitEffect += Time.deltaTime * 45;

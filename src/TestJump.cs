@@ -62,7 +62,7 @@ public class TestJump : MonoBehaviour {
 	
 	public void Start(){
 
-		animIce = iceMan.GetComponent<Animator>() as Animator;
+		animIce = iceMan.GetComponent<Animator>();
 		animIce.SetBool("IceWalk", true);
 		animIce.SetBool("IceJump",false);
 	    animIce.SetBool("IceDeath", false);
@@ -70,7 +70,7 @@ public class TestJump : MonoBehaviour {
 		animIce.SetBool("WalkDeath", false);
 
 		
-		animFire = fireMan.GetComponent<Animator>() as Animator;
+		animFire = fireMan.GetComponent<Animator>();
 		animFire.SetBool("FireWalk", true);
 		 animFire.SetBool("FireJump",false);
 		 animFire.SetBool("FireDeath", false);
