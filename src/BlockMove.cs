@@ -269,75 +269,75 @@ public class BlockMove : MonoBehaviour
 
         // During the first startGameTime seconds the blocks move at the Start speed but are never
         // recycled or resized.
-        if (!(Time.timeSinceLevelLoad <= startGameTime))
+        if (Time.timeSinceLevelLoad > startGameTime)
         {
 
     // Each band picks the speed and switch rate for its period. It also draws a fresh gap and size
     // every frame, so a block recycled in that frame takes whatever was drawn last. Integer
     // Random.Range excludes its max: (8, 20) gives gaps 8..19 and (13, 15) gives sizes 13..14.
-    if (!(Time.timeSinceLevelLoad <= zoneZero) && !( Time.timeSinceLevelLoad >= zoneOne)) {
+    if (Time.timeSinceLevelLoad > zoneZero && Time.timeSinceLevelLoad < zoneOne) {
         blockSpeedIncrease(-26);
         switchRate = 30;
         blockGap = Random.Range(8, 20);
         blockSize = Random.Range(13, 15);
     }
 
-    if (!(Time.timeSinceLevelLoad <= zoneOne) && !(Time.timeSinceLevelLoad >= zoneTwo)) {
+    if (Time.timeSinceLevelLoad > zoneOne && Time.timeSinceLevelLoad < zoneTwo) {
         blockSpeedIncrease(-27);
         switchRate = 30;
         blockGap = Random.Range(10, 20);
         blockSize = Random.Range(13, 15);
     }
-    if (!(Time.timeSinceLevelLoad <= zoneTwo) && !(Time.timeSinceLevelLoad >= zoneThree)) {
+    if (Time.timeSinceLevelLoad > zoneTwo && Time.timeSinceLevelLoad < zoneThree) {
         blockSpeedIncrease(-28);
         switchRate = 50;
         blockGap = Random.Range(12, 20);
         blockSize = Random.Range(11, 15);
     }
 
-    if (!(Time.timeSinceLevelLoad <= zoneThree) && !(Time.timeSinceLevelLoad >= zoneFour)) {
+    if (Time.timeSinceLevelLoad > zoneThree && Time.timeSinceLevelLoad < zoneFour) {
         blockSpeedIncrease(-29);
         switchRate = 50;
         blockGap = Random.Range(10, 22);
         blockSize = Random.Range(11, 15);
     }
 
-    if (!(Time.timeSinceLevelLoad <= zoneFour) && !(Time.timeSinceLevelLoad >= zoneFive)) {
+    if (Time.timeSinceLevelLoad > zoneFour && Time.timeSinceLevelLoad < zoneFive) {
         blockSpeedIncrease(-30);
         switchRate = 70;
         blockGap = Random.Range(8, 22);
         blockSize = Random.Range(10, 15);
     }
 
-    if (!(Time.timeSinceLevelLoad <= zoneFive) && !(Time.timeSinceLevelLoad >= zoneSix)) {
+    if (Time.timeSinceLevelLoad > zoneFive && Time.timeSinceLevelLoad < zoneSix) {
         blockSpeedIncrease(-30);
         switchRate = 70;
         blockGap = Random.Range(6, 22);
         blockSize = Random.Range(10, 15);
     }
 
-    if (!(Time.timeSinceLevelLoad <= zoneSix) && !(Time.timeSinceLevelLoad >= zoneSeven)) {
+    if (Time.timeSinceLevelLoad > zoneSix && Time.timeSinceLevelLoad < zoneSeven) {
         blockSpeedIncrease(-31);
         switchRate = 50;
         blockGap = Random.Range(8, 24);
         blockSize = Random.Range(8, 15);
     }
 
-    if (!(Time.timeSinceLevelLoad <= zoneSeven) && !(Time.timeSinceLevelLoad >= zoneEight)) {
+    if (Time.timeSinceLevelLoad > zoneSeven && Time.timeSinceLevelLoad < zoneEight) {
         blockSpeedIncrease(-31);
         switchRate = 50;
         blockGap = Random.Range(10, 24);
         blockSize = Random.Range(8, 15);
     }
 
-    if (!(Time.timeSinceLevelLoad <= zoneEight) && !(Time.timeSinceLevelLoad >= zoneNine)) {
+    if (Time.timeSinceLevelLoad > zoneEight && Time.timeSinceLevelLoad < zoneNine) {
         blockSpeedIncrease(-32);
         switchRate = 50;
         blockGap = Random.Range(8, 26);
         blockSize = Random.Range(6, 15);
     }
 
-    if (!(Time.timeSinceLevelLoad <= zoneNine) && !(Time.timeSinceLevelLoad >= zoneTen)) {
+    if (Time.timeSinceLevelLoad > zoneNine && Time.timeSinceLevelLoad < zoneTen) {
         blockSpeedIncrease(-32);
         switchRate = 50;
         blockGap = Random.Range(6, 26);
@@ -346,7 +346,7 @@ public class BlockMove : MonoBehaviour
 
     // Open-ended final band. Gap 4..25 and size 4..14 are the hardest values and stay in effect
     // for the rest of the run.
-    if (!(Time.timeSinceLevelLoad <= zoneTen)) {
+    if (Time.timeSinceLevelLoad > zoneTen) {
         blockSpeedIncrease(-32);
         switchRate = 50;
         blockGap = Random.Range(4, 26);
@@ -376,7 +376,7 @@ public class BlockMove : MonoBehaviour
         // unchanged.
         blockArray[0].transform.localScale = new Vector3(blockSize, blockArray[0].transform.localScale.y, blockArray[0].transform.localScale.z);
 
-        if (!(Time.timeSinceLevelLoad <= heightTime)) {
+        if (Time.timeSinceLevelLoad > heightTime) {
             // Int overload, so the step is a whole number from -10 to 9.
             blockHeight = Random.Range(-10, 10);
             
@@ -426,7 +426,7 @@ public class BlockMove : MonoBehaviour
 
         blockArray[1].transform.localScale = new Vector3(blockSize, blockArray[1].transform.localScale.y, blockArray[1].transform.localScale.z);
 
-        if (!(Time.timeSinceLevelLoad <= heightTime)) {
+        if (Time.timeSinceLevelLoad > heightTime) {
             blockHeight = Random.Range(-10, 10);
             float newHeight = Mathf.Clamp(blockArray[0].transform.position.y + blockHeight, -20, Mathf.Clamp(blockArray[0].transform.position.y + heightDeviation, 0, maxBlockHeight));
             blockArray[1].transform.position = new Vector3(blockArray[1].transform.position.x, newHeight, blockArray[1].transform.position.z);
@@ -464,7 +464,7 @@ public class BlockMove : MonoBehaviour
 
         blockArray[2].transform.localScale = new Vector3(blockSize, blockArray[2].transform.localScale.y, blockArray[2].transform.localScale.z);
 
-        if (!(Time.timeSinceLevelLoad <= heightTime)) {
+        if (Time.timeSinceLevelLoad > heightTime) {
             blockHeight = Random.Range(-10, 10);
             float newHeight = Mathf.Clamp(blockArray[1].transform.position.y + blockHeight, -20, Mathf.Clamp(blockArray[1].transform.position.y + heightDeviation, 0, maxBlockHeight));
             blockArray[2].transform.position = new Vector3(blockArray[2].transform.position.x, newHeight, blockArray[2].transform.position.z);
@@ -501,7 +501,7 @@ public class BlockMove : MonoBehaviour
 
         blockArray[3].transform.localScale = new Vector3(blockSize, blockArray[3].transform.localScale.y, blockArray[3].transform.localScale.z);
 
-        if (!(Time.timeSinceLevelLoad <= heightTime))
+        if (Time.timeSinceLevelLoad > heightTime)
         {
             blockHeight = Random.Range(-10, 10);
             float newHeight = Mathf.Clamp(blockArray[2].transform.position.y + blockHeight, -20, Mathf.Clamp(blockArray[2].transform.position.y + heightDeviation, 0, maxBlockHeight));
@@ -539,7 +539,7 @@ public class BlockMove : MonoBehaviour
 
         blockArray[4].transform.localScale = new Vector3(blockSize, blockArray[4].transform.localScale.y, blockArray[4].transform.localScale.z);
 
-        if (!(Time.timeSinceLevelLoad <= heightTime))
+        if (Time.timeSinceLevelLoad > heightTime)
         {
             blockHeight = Random.Range(-10, 10);
             float newHeight = Mathf.Clamp(blockArray[3].transform.position.y + blockHeight, -20, Mathf.Clamp(blockArray[3].transform.position.y + heightDeviation, 0, maxBlockHeight));
@@ -576,7 +576,7 @@ public class BlockMove : MonoBehaviour
 
         blockArray[5].transform.localScale = new Vector3(blockSize, blockArray[5].transform.localScale.y, blockArray[5].transform.localScale.z);
 
-        if (!(Time.timeSinceLevelLoad <= heightTime))
+        if (Time.timeSinceLevelLoad > heightTime)
         {
             blockHeight = Random.Range(-10, 10);
             float newHeight = Mathf.Clamp(blockArray[4].transform.position.y + blockHeight, -20, Mathf.Clamp(blockArray[4].transform.position.y + heightDeviation, 0, maxBlockHeight));
@@ -613,7 +613,7 @@ public class BlockMove : MonoBehaviour
 
         blockArray[6].transform.localScale = new Vector3(blockSize, blockArray[6].transform.localScale.y, blockArray[6].transform.localScale.z);
 
-        if (!(Time.timeSinceLevelLoad <= heightTime))
+        if (Time.timeSinceLevelLoad > heightTime)
         {
             blockHeight = Random.Range(-10, 10);
             float newHeight = Mathf.Clamp(blockArray[5].transform.position.y + blockHeight, -20, Mathf.Clamp(blockArray[5].transform.position.y + heightDeviation, 0, maxBlockHeight));
@@ -650,7 +650,7 @@ public class BlockMove : MonoBehaviour
 
         blockArray[7].transform.localScale = new Vector3(blockSize, blockArray[7].transform.localScale.y, blockArray[7].transform.localScale.z);
 
-        if (!(Time.timeSinceLevelLoad <= heightTime))
+        if (Time.timeSinceLevelLoad > heightTime)
         {
             blockHeight = Random.Range(-10, 10);
             float newHeight = Mathf.Clamp(blockArray[6].transform.position.y + blockHeight, -20, Mathf.Clamp(blockArray[6].transform.position.y + heightDeviation, 0, maxBlockHeight));

@@ -123,7 +123,7 @@ public class CircleJump : MonoBehaviour
     }
     // fallDown is false only during the rising part of a jump, so this contact handles hitting a
     // block while still going up.
-    if (fallDown == false && !(Time.time <= (jumpingTime + .1f)))
+    if (fallDown == false && Time.time > jumpingTime + .1f)
     {
       StartCoroutine(this.gameOverMenu());
     }
@@ -206,7 +206,7 @@ public class CircleJump : MonoBehaviour
     }
     // Falling off-screen counts as a plain death, so the element-death flags are cleared and no
     // element animation plays.
-    if (!(this.transform.position.y >= -30))
+    if (this.transform.position.y < -30)
     {
       fireOnIceDeath = false;
       iceOnFireDeath = false;
@@ -218,7 +218,7 @@ public class CircleJump : MonoBehaviour
       {
         // The strict < Screen.width/2 test is the complement of ColorSwap's > test, so a touch
         // exactly on the midpoint is taken by neither script.
-        if (!(Input.GetTouch(0).position.x >= Screen.width / 2))
+        if (Input.GetTouch(0).position.x < Screen.width / 2)
         {
           SW = false;
           touchDeltaPosition = Input.GetTouch (0).position;
@@ -230,7 +230,7 @@ public class CircleJump : MonoBehaviour
     {
       if (Input.GetTouch (0).phase == TouchPhase.Moved)
       {
-        if (!(Input.GetTouch(0).position.x >= Screen.width / 2))
+        if (Input.GetTouch(0).position.x < Screen.width / 2)
         {
           SW = true;
         }
@@ -240,7 +240,7 @@ public class CircleJump : MonoBehaviour
     {
       if (Input.GetTouch (0).phase == TouchPhase.Stationary)
       {
-        if (!(Input.GetTouch(0).position.x >= Screen.width / 2))
+        if (Input.GetTouch(0).position.x < Screen.width / 2)
         {
           SW = false;
         }
@@ -250,9 +250,9 @@ public class CircleJump : MonoBehaviour
     // by Stationary.
     if ((Input.touchCount > 0) && (Input.GetTouch(0).phase == TouchPhase.Ended) && ((!isJumping || (!airBourne))))
     {
-      if (!(Input.GetTouch (0).position.x >= Screen.width / 2))
+      if (Input.GetTouch (0).position.x < Screen.width / 2)
       {
-        if (onPlatform == true || !(timePlatformExit + jumpDelay <= Time.time))
+        if (onPlatform == true || timePlatformExit + jumpDelay > Time.time)
         {
           if (SW == true)
           {
@@ -309,12 +309,12 @@ public class CircleJump : MonoBehaviour
       }
       // Gravity is held off for the first jumpTime (0.125 s) so the full launch velocity takes
       // effect before falling starts.
-      if (airBourne == true && !(Time.time - jumpingTime <= jumpTime))
+      if (airBourne == true && Time.time - jumpingTime > jumpTime)
       {
         GetComponent<Rigidbody2D> ().velocity = new Vector2 (GetComponent<Rigidbody2D> ().velocity.x, GetComponent<Rigidbody2D> ().velocity.y - gravity * gravityBoost * Time.deltaTime);
         // fallDown turns true once the vertical velocity goes negative, which lets the next
         // landing count as a landing.
-        if(!(GetComponent<Rigidbody2D>().velocity.y >= 0))
+        if(GetComponent<Rigidbody2D>().velocity.y < 0)
         {
           fallDown = true;
         }
@@ -404,7 +404,7 @@ public class CircleJump : MonoBehaviour
         airBourne = false;
       }
       // Snaps the player onto the top face if they sank more than 0.1 below it.
-      if (!(this.transform.position.y >= block.transform.position.y + (block.transform.localScale.y / 2) - .1f))
+      if (this.transform.position.y < block.transform.position.y + (block.transform.localScale.y / 2) - .1f)
       {
         this.transform.position = new Vector3(transform.position.x, block.transform.position.y + (block.transform.localScale.y / 2), transform.position.z);
       }
@@ -412,11 +412,11 @@ public class CircleJump : MonoBehaviour
     {
       // Counts as a landing only if the horizontal centres overlap within half-widths. A side hit
       // falls through to the else branch and ends the run.
-      if (!(Mathf.Abs(block.transform.position.x - this.transform.position.x) >= block.transform.localScale.x / 2 + transform.localScale.x / 2))
+      if (Mathf.Abs(block.transform.position.x - this.transform.position.x) < block.transform.localScale.x / 2 + transform.localScale.x / 2)
       {
         this.bonusPointFunction(block);
         {
-          if (!(this.transform.position.y >= block.transform.position.y + (block.transform.localScale.y / 2) - .1f))
+          if (this.transform.position.y < block.transform.position.y + (block.transform.localScale.y / 2) - .1f)
           {
             this.transform.position = new Vector3(transform.position.x, block.transform.position.y + (block.transform.localScale.y / 2), transform.position.z);
           }

@@ -33,7 +33,7 @@ public class ColorSwap : MonoBehaviour
         {
           if (canColorSwap == true)
           {
-            if (!(Input.GetTouch(0).position.x <= Screen.width / 2))
+            if (Input.GetTouch(0).position.x > Screen.width / 2)
             {
               colorSwap ();
               canColorSwap = false;

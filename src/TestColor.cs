@@ -42,7 +42,7 @@ public class TestColor : MonoBehaviour
           {
             if (canColorSwap == true)
             {
-              if (!(Input.GetTouch(0).position.x <= Screen.width / 2))
+              if (Input.GetTouch(0).position.x > Screen.width / 2)
               {
                 colorSwap ();
                 canColorSwap = false;

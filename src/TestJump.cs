@@ -174,7 +174,7 @@ public class TestJump : MonoBehaviour {
 		
 		// For the first jumpTime seconds (0.125) after takeoff, extra gravity is skipped so the
 		// launch velocity carries.
-		if(airBourne == true && !(Time.time - jumpingTime <= jumpTime)) {
+		if(airBourne == true && Time.time - jumpingTime > jumpTime) {
 		Vector2 velocity = GetComponent<Rigidbody2D>().velocity;
 		velocity.y -= gravity*gravityBoost*Time.deltaTime ;
 		GetComponent<Rigidbody2D>().velocity = velocity;
