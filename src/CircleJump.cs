@@ -85,7 +85,7 @@ public class CircleJump : MonoBehaviour
   public static bool hitSeven;
   public static bool hitEight;
 
-  private bool SW;
+  private bool swiped;
 
   void OnCollisionStay2D(Collision2D theCollision)
   {
@@ -220,7 +220,7 @@ public class CircleJump : MonoBehaviour
         // exactly on the midpoint is taken by neither script.
         if (Input.GetTouch(0).position.x < Screen.width / 2)
         {
-          SW = false;
+          swiped = false;
           touchDeltaPosition = Input.GetTouch (0).position;
           startpos = new Vector3 (touchDeltaPosition.x, touchDeltaPosition.y, 0);
         }
@@ -232,7 +232,7 @@ public class CircleJump : MonoBehaviour
       {
         if (Input.GetTouch(0).position.x < Screen.width / 2)
         {
-          SW = true;
+          swiped = true;
         }
       }
     }
@@ -242,19 +242,19 @@ public class CircleJump : MonoBehaviour
       {
         if (Input.GetTouch(0).position.x < Screen.width / 2)
         {
-          SW = false;
+          swiped = false;
         }
       }
     }
-    // A jump fires only on release after the touch has moved, since SW is set by Moved and cleared
-    // by Stationary.
+    // A jump fires only on release after the touch has moved, since swiped is set by Moved and
+    // cleared by Stationary.
     if ((Input.touchCount > 0) && (Input.GetTouch(0).phase == TouchPhase.Ended) && ((!isJumping || (!airBourne))))
     {
       if (Input.GetTouch (0).position.x < Screen.width / 2)
       {
         if (onPlatform == true || timePlatformExit + jumpDelay > Time.time)
         {
-          if (SW == true)
+          if (swiped == true)
           {
             touchPosition = Input.GetTouch(0).position;
             endpos = new Vector3 (touchPosition.x, touchPosition.y, 0);

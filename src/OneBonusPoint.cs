@@ -3,7 +3,7 @@ using System.Collections;
 
 public class OneBonusPoint : MonoBehaviour
 {
-  private float GetHitEffect;
+  private float fadeProgress;
 
   private float targY = 1;
   private Vector3 PointPosition;
@@ -27,11 +27,11 @@ public class OneBonusPoint : MonoBehaviour
     Vector3 targpos2 = Camera.main.WorldToScreenPoint (this.transform.position);
 
     if (Event.current.type == EventType.Repaint)
-      GetHitEffect += Time.deltaTime * 45;
+      fadeProgress += Time.deltaTime * 45;
 
-    // Alpha stays at or above 1 until GetHitEffect passes 50 (about 1.1 s) and reaches 0 at 60
+    // Alpha stays at or above 1 until fadeProgress passes 50 (about 1.1 s) and reaches 0 at 60
     // (about 1.33 s), before the 2 s destroy.
-    GUI.color = new Color (1, 0, 0, 1 - ((GetHitEffect - 50) / 10));
+    GUI.color = new Color (1, 0, 0, 1 - ((fadeProgress - 50) / 10));
     GUI.skin = PointSkin;
     GUI.Label (new Rect (targpos1.x + 10, (Screen.height - targpos2.y) * targY, Screen.width / 6, Screen.height / 10), "+1 Bonus");
   }

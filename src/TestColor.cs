@@ -14,7 +14,7 @@ public class TestColor : MonoBehaviour
 
   void Start()
   {
-    // swipeSide is read from preferences but nothing in the shown code uses it.
+    // swipeSide is read from preferences but nothing uses it.
     if (PlayerPrefs.HasKey ("Swipe Side"))
     {
       swipeSide = PlayerPrefs.GetInt ("Swipe Side");

@@ -19,7 +19,7 @@ public class TestJump : MonoBehaviour {
 	private Vector2 touchPosition;
 	private float jumpDelay;
 	private float timePlatformExit;
-	private bool SW;
+	private bool swiped;
 	 private Vector3 startpos;
 	 private Vector3 endpos;
 	private Animator animIce;
@@ -102,25 +102,25 @@ public class TestJump : MonoBehaviour {
 		else this.dampJump = 1.5f ; 
 		
 		if(PlayerPrefs.GetInt("Practice")==1){
-			if(Input.touchCount > 0)  if(Input.GetTouch(0).phase == TouchPhase.Began) if(Input.GetTouch(0).position.x >= Screen.width/2 ) {SW=false;
+			if(Input.touchCount > 0)  if(Input.GetTouch(0).phase == TouchPhase.Began) if(Input.GetTouch(0).position.x >= Screen.width/2 ) {swiped=false;
 				touchDeltaPosition   = Input.GetTouch(0).position;
 				 startpos = new Vector3(touchDeltaPosition.x, touchDeltaPosition.y,0);
 		}
 		
 		
 		
-		if(Input.touchCount > 0) if(Input.GetTouch(0).phase == TouchPhase.Moved) if(Input.GetTouch(0).position.x >= Screen.width/2 ) SW=true;
-		if(Input.touchCount > 0) if(Input.GetTouch(0).phase == TouchPhase.Ended) if(Input.GetTouch(0).position.x >= Screen.width/2 ) SW = false ;
+		if(Input.touchCount > 0) if(Input.GetTouch(0).phase == TouchPhase.Moved) if(Input.GetTouch(0).position.x >= Screen.width/2 ) swiped=true;
+		if(Input.touchCount > 0) if(Input.GetTouch(0).phase == TouchPhase.Ended) if(Input.GetTouch(0).position.x >= Screen.width/2 ) swiped = false ;
 	
 		
-		// Only a held (Stationary) touch on the right half fires the jump, and only when SW shows
+		// Only a held (Stationary) touch on the right half fires the jump, and only when swiped shows
 		// a move happened since the touch began.
 		if(Input.touchCount > 0) if(Input.GetTouch(0).phase == TouchPhase.Stationary) if(!isJumping || !airBourne) {if(Input.GetTouch(0).position.x >= Screen.width/2 ) {
 			// Jumps are allowed on the platform or once jumpDelay has passed since leaving it.
 			// Since timePlatformExit stays set, after that delay this check no longer blocks an
 			// airborne jump.
 			if(onPlatform || (timePlatformExit + jumpDelay <= Time.time)) {TestColor.canColorSwap = false;
-				if(SW){
+				if(swiped){
 				touchPosition   = Input.GetTouch(0).position;
 				 endpos = new Vector3(touchPosition.x, touchPosition.y,0);
 				// Swipe length in pixels divided by dampJump, clamped to 0..100. A 150 px swipe at
