@@ -350,7 +350,7 @@ public class CircleJump : MonoBehaviour
         // The clip length is read in the same frame the death bool is set, so it may still be the
         // length of the state that was playing before.
         fireDeathTime = animFire.GetCurrentAnimatorStateInfo(0).length;
-        deathTime = fireDeathTime + 0;
+        deathTime = fireDeathTime;
         PlayerPrefs.SetFloat("DeathTime", deathTime);
         fullAdFunction();
         yield return new WaitForSeconds(fireDeathTime);
@@ -366,7 +366,7 @@ public class CircleJump : MonoBehaviour
         animIce.SetBool("WalkDeath", true);
         playAudio(iceDeathSound);
         iceDeathTime = animIce.GetCurrentAnimatorStateInfo(0).length;
-        deathTime = iceDeathTime + 0;
+        deathTime = iceDeathTime;
         PlayerPrefs.SetFloat("DeathTime", deathTime);
         fullAdFunction();
         yield return new WaitForSeconds(iceDeathTime);
